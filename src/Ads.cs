@@ -83,6 +83,8 @@ public class Ads : MonoBehaviour {
 
 	public void show() {
 
+		if (reklamObjesi != null) { reklamObjesi.Destroy(); }
+		StopAllCoroutines();
 		reklamObjesi = new InterstitialAd(caPub);
 
 		AdRequest areklam = new AdRequest.Builder().Build();

@@ -150,6 +150,7 @@ public class Player : MonoBehaviour {
         // dead blocks further damage and movement input.
         if (currentHealth <= 0) {
             dead = true;
+            mov = Vector2.zero;
             anim.Play("Die");
         } rndr.color = Color.red; Invoke("SetColorBack", 0.15f);
 

@@ -36,4 +36,8 @@ public class InterstitialAd {
         Console.WriteLine("ad " + adUnitId);
     }
 
+    public void Destroy() {
+        loaded = false;
+    }
+
 }

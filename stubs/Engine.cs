@@ -18,7 +18,7 @@ public static class Engine {
     public static List<GameObject> objects = new List<GameObject>();
     internal static float now;
     internal static List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
-    static List<Routine> routines = new List<Routine>();
+    internal static List<Routine> routines = new List<Routine>();
     static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
     static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
     static bool stepping;

@@ -162,6 +162,10 @@ public class MonoBehaviour : Behaviour {
         StartCoroutine((IEnumerator)Engine.Call(this, methodName, null));
     }
 
+    public void StopAllCoroutines() {
+        Engine.routines.RemoveAll(r => r.owner == this);
+    }
+
 }
 
 public class WaitForSeconds {

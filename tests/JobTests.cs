@@ -151,8 +151,10 @@ public class JobTests {
         Assert.Equal(0.6, Get<Image>("Health").fillAmount, 2);
         Assert.True(Get("Flash").activeSelf);
         Assert.Equal(Color.red, player.rndr.color);
+        Play("stick 1 0", "wait 0.1");
         player.TakeDamage(6);
         Assert.EndsWith("sound playerDead\nsound lose\nad test-interstitial\n", Play("wait 2.3"));
+        Assert.Equal(0.5, player.transform.position.x, 2);
         Assert.True(Get("Lose").activeSelf);
         Assert.Equal("scene Level1\n", Play("click Retry"));
         Get<Player>("Player").TakeDamage(10);
