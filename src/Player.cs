@@ -41,7 +41,7 @@ public class Player : MonoBehaviour {
             mov = new Vector2 (ETCInput.GetAxis ("Horizontal"), ETCInput.GetAxis ("Vertical"));
             // Normalized so diagonal movement is no faster than straight movement.
             mov.Normalize ();
-            moving = (mov != Vector2.zero) ? true : false;
+            moving = mov != Vector2.zero;
 
             if (mov.x > 0) {
                 transform.localScale = new Vector2 (1, 1);
@@ -145,7 +145,7 @@ public class Player : MonoBehaviour {
 
         currentHealth -= amount;
 
-        manager.PlayerTakeDamage( (float)currentHealth / (float)startingHealth);
+        manager.PlayerTakeDamage( (float)currentHealth / startingHealth);
 
         // dead blocks further damage and movement input.
         if (currentHealth <= 0) {
@@ -162,7 +162,7 @@ public class Player : MonoBehaviour {
         if (currentHealth > startingHealth) {
             currentHealth = startingHealth;
         }
-        manager.PlayerTakePotion( (float)currentHealth / (float)startingHealth);
+        manager.PlayerTakePotion( (float)currentHealth / startingHealth);
         rndr.color = Color.green;
         Invoke("SetColorBack", 0.15f);
     }

@@ -190,7 +190,7 @@ public class UIManager : MonoBehaviour {
             }
         }
 
-        GameObject go = Instantiate(enemy[Random.Range(0, enemy.Length)]) as GameObject;
+        GameObject go = Instantiate(enemy[Random.Range(0, enemy.Length)]);
         enemies.Add(go);
 
         return go;
@@ -291,7 +291,7 @@ public class UIManager : MonoBehaviour {
             }
         }
 
-        GameObject go = Instantiate(objects[6]) as GameObject;
+        GameObject go = Instantiate(objects[6]);
         hitObjects.Add(go);
 
         return go;
