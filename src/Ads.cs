@@ -16,7 +16,7 @@ public class Ads : MonoBehaviour {
     public AudioClip[] sounds;
     AudioSource sounder;
 
-    bool e = false;
+    bool kept = false;
     void Awake () {
 
         sounder = GetComponent<AudioSource>();
@@ -27,7 +27,7 @@ public class Ads : MonoBehaviour {
 
             sounder.Play();
 
-            e = true;
+            kept = true;
 
 			DontDestroyOnLoad(this);
 
@@ -41,7 +41,7 @@ public class Ads : MonoBehaviour {
     {
 
         // Only the kept instance switches music.
-        if (!e)
+        if (!kept)
         {
             return;
         }

@@ -7,12 +7,12 @@ public class Levels : MonoBehaviour {
 
     void Start () {
 
-        int temp = PlayerPrefs.GetInt("AppNightmare");
+        int progress = PlayerPrefs.GetInt("AppNightmare");
 
         // Button i opens level i+2 and stays locked until progress reaches i+2. For example,
         // progress 3 enables buttons 0 and 1 only.
         for (int i = 0; i < 14; i++) {
-            if (temp < (i+2)) {
+            if (progress < (i+2)) {
                 levels[i].interactable = false;
             }
         }

@@ -251,10 +251,10 @@ public class UIManager : MonoBehaviour {
 
         if (win) {
             
-            int healtTemp = PlayerPrefs.GetInt("AppNightmareHealth");
+            int healthTemp = PlayerPrefs.GetInt("AppNightmareHealth");
             // A win raises stored max health by the level number. For example, beating level 3
             // turns 10 into 13.
-            PlayerPrefs.SetInt("AppNightmareHealth", healtTemp + level);
+            PlayerPrefs.SetInt("AppNightmareHealth", healthTemp + level);
 
             int levelTemp = PlayerPrefs.GetInt("AppNightmare");
 
